@@ -1,9 +1,6 @@
 namespace MIRINO
 {
-    using DG.Tweening;
-    using MIRINO.Ads;
     using MIRINO.Localization;
-    using MIRINO.SocialNetwork;
     using UnityEngine;
     using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 namespace MIRINO
 {
-    using MIRINO.Ads;
     using MIRINO.Localization;
     using UnityEngine;
     using UnityEngine.SceneManagement;
