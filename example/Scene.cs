@@ -27,12 +27,11 @@ namespace Example
         static Dialog[] s_dialogs;
         static AudioClip s_hitGround;
 
-        // Registers scene 0's builder and loads it: the first frame builds it, the second starts it.
+        // Registers scene 0's builder and loads it; the first frame builds and starts it.
         public static void Start()
         {
             UnityEngine.SceneManagement.SceneManager.builder = Build;
             UnityEngine.SceneManagement.SceneManager.LoadScene(0);
-            Frames.Step();
             Frames.Step();
         }
 

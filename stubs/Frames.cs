@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop (not the engine): the host or a test calls Frames.Step or
-// Frames.Run; each frame moves bodies, sends trigger messages, calls Start and Update, resumes
-// coroutines and finishes a pending scene load.
+// Frames.Run; each frame finishes a scene load asked for in the frame before, moves bodies, sends
+// trigger messages, calls Start and Update and resumes coroutines.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +26,7 @@ namespace UnityEngine
             Time.deltaTime = Length * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += Length;
+            SceneManagement.SceneManager.Finish();
             Physics2D.Step();
             MonoBehaviour[] live = Live();
             foreach (MonoBehaviour mb in live)
@@ -48,7 +49,6 @@ namespace UnityEngine
                     if (co.Resume()) mb.m_coroutines.Remove(co);
                 }
             }
-            SceneManagement.SceneManager.Finish();
         }
 
         public static void Run(float seconds)
