@@ -134,6 +134,11 @@ namespace MIRINO
             CPlayerPrefs.SetString("player_data_" + playerId, data);
         }
 
+        public static void SetPlayerData(string id, string data)
+        {
+            CPlayerPrefs.SetString("player_data_" + id, data);
+        }
+
         public static string GetPlayerData()
         {
             return CPlayerPrefs.GetString("player_data_" + playerId);

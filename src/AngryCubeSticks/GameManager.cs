@@ -111,6 +111,11 @@ namespace MIRINO.AngryCubeSticks
             {
                 int curMap = UnityEngine.Random.Range(0, maps.Length);
                 Map randomMap = maps[curMap];
+                // The old map goes before the new one, as the old player does in UpdatePlayer.
+                if (m_curMap)
+                {
+                    Destroy(m_curMap.gameObject);
+                }
                 m_curMap = Instantiate(randomMap, Vector3.zero, Quaternion.identity);
             }
         }
@@ -180,6 +185,8 @@ namespace MIRINO.AngryCubeSticks
 
         public void NextGoal()
         {
+            // A countdown that starts again starts with no time-out.
+            m_isTimeOut = false;
             UpdateAchievements();
             Singleton<QuestManager>.Ins.GenerateQuest(m_level);
             Singleton<DialogController>.Ins.ShowDialog(DialogType.Goal, DialogShow.DONT_SHOW_IF_OTHERS_SHOWING);
@@ -241,6 +248,7 @@ namespace MIRINO.AngryCubeSticks
         {
             m_isGameover = false;
             m_isGameStarted = true;
+            m_isTimeOut = false;
             SpawnEnemyTrigger();
 
             // Restarts the timer with the full TimeLimit of the current quest; progress so far is

@@ -72,7 +72,7 @@ namespace MIRINO.AngryCubeSticks
 
         public void SaveData()
         {
-            Prefs.SetPlayerData(JsonUtility.ToJson(this));
+            Prefs.SetPlayerData(id, JsonUtility.ToJson(this));
         }
 
         /// <summary>
