@@ -80,7 +80,8 @@ namespace Example
                     case TextMeshProUGUI t: lines.Add($"text    {t.name}: {t.text.Replace("\n", " | ")}"); break;
                     case Button b: lines.Add($"button  {b.name}"); break;
                     case Slider s: lines.Add($"slider  {s.name} = {s.value:0.00}"); break;
-                    case Image i when i.sprite || i.fillAmount < 1: lines.Add($"image   {i.name}: {(i.sprite ? i.sprite.name : "")} fill {i.fillAmount:0.00}"); break;
+                    case Image i when i.sprite: lines.Add($"image   {i.name}: {i.sprite.name}"); break;
+                    case Image i when i.fillAmount < 1: lines.Add($"image   {i.name}: fill {i.fillAmount:0.00}"); break;
                     case SpriteRenderer r: lines.Add($"sprite  {r.name} at {r.transform.position}"); break;
                 }
             }

@@ -67,7 +67,7 @@ namespace Tests
             Assert.True(Manager.Score > 0 && player.CurEnergy > 0);
             QuestManager quest = Singleton<QuestManager>.Ins;
             Assert.Equal(quest.TotalCurrentAmount, Program.Screen().Where(l => l.StartsWith("text    GoalInfo: ")).Sum(l => int.Parse(l.Split(' ', '/')[^2])));
-            Assert.True(Shows($"image   LevelFill:  fill {(float)quest.TotalCurrentAmount / quest.TotalAmountRequired:0.00}"));
+            Assert.True(Shows($"image   LevelFill: fill {(float)quest.TotalCurrentAmount / quest.TotalAmountRequired:0.00}"));
 
             Assert.True(PlayUntil(() => output.ToString().Contains("sound: hitGround"), 1, false));
             Do("click Attack");
