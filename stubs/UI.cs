@@ -32,6 +32,7 @@ namespace UnityEngine.Events
         protected void Remove(Delegate call) { Listeners.Remove(call); }
         public void RemoveAllListeners() { Listeners.Clear(); }
 
+        // A call that throws is logged and the others still run, as in Unity.
         protected void InvokeAll(params object[] args)
         {
             foreach (PersistentCall call in m_calls.ToArray())
@@ -39,9 +40,21 @@ namespace UnityEngine.Events
                 if (!call.target) continue;
                 MethodInfo method = call.target.GetType().GetMethods().Where(m => m.Name == call.methodName)
                     .OrderByDescending(m => m.GetParameters().Length == args.Length).First();
-                method.Invoke(call.target, method.GetParameters().Length == 0 ? null : args);
+                Run(() => method.Invoke(call.target, method.GetParameters().Length == 0 ? null : args));
             }
-            foreach (Delegate listener in Listeners.ToArray()) listener.DynamicInvoke(args);
+            foreach (Delegate listener in Listeners.ToArray()) Run(() => listener.DynamicInvoke(args));
+        }
+
+        static void Run(Action call)
+        {
+            try
+            {
+                call();
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+            }
         }
     }
 

@@ -70,6 +70,7 @@ namespace Tests
             Assert.True(Shows($"image   LevelFill: fill {(float)quest.TotalCurrentAmount / quest.TotalAmountRequired:0.00}"));
 
             Assert.True(PlayUntil(() => output.ToString().Contains("sound: hitGround"), 1, false));
+            Assert.NotEqual(Vector3.zero, Camera.main.transform.position);
             Do("click Attack");
             Assert.False(player.CanMoveDown);
             Do("wait 0.5");
