@@ -17,7 +17,6 @@ namespace Example
             s_prefabs = new GameObject("Prefabs");
             s_prefabs.SetActive(false);
             Object.DontDestroyOnLoad(s_prefabs);
-            s_hitGround = Clip("hitGround");
 
             s_map = Prefab<Map>("Map");
             s_map.spawnPoint = Obj("SpawnPoint", s_map.transform, 8.5f, -3.5f).transform;

@@ -25,7 +25,6 @@ namespace Example
         static ShopGridItem s_shopItem;
         static StatGridItem s_statItem;
         static Dialog[] s_dialogs;
-        static AudioClip s_hitGround;
 
         // Registers scene 0's builder and loads it; the first frame builds and starts it.
         public static void Start()
@@ -35,13 +34,13 @@ namespace Example
             Frames.Step();
         }
 
-        static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, bool active = true)
+        static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0)
         {
             var go = new GameObject(name);
             go.SetActive(false);
             go.transform.SetParent(parent);
             go.transform.localPosition = new Vector3(x, y);
-            if (active) s_built.Add(go);
+            s_built.Add(go);
             return go;
         }
 
@@ -67,7 +66,7 @@ namespace Example
         {
             if (!s_prefabs) BuildPrefabs();
 
-            GameObject cam = Obj("Main Camera", null, 0, 0);
+            GameObject cam = Obj("Main Camera");
             cam.tag = "MainCamera";
             Add<Camera>(cam);
             Add<ExampleScript>(cam).coinsReward = 100;
@@ -153,7 +152,7 @@ namespace Example
             audio.musicVolume = 0.6f;
             audio.win = Clip("win");
             audio.lose = Clip("lose");
-            audio.hitGround = s_hitGround;
+            audio.hitGround = Clip("hitGround");
             audio.upgradeSuccess = Clip("upgradeSuccess");
             audio.buySuccess = Clip("buySuccess");
             audio.backgroundMusic = Clip("music");
