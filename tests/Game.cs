@@ -39,7 +39,13 @@ namespace Tests
 
         protected static bool Shows(string line) { return Program.Screen().Contains(line); }
 
-        protected static string Text(string name) { return Program.Screen().Last(l => l.StartsWith("text    " + name + ": ")).Split(": ", 2)[1]; }
+        // The shown texts of every label of that name, in screen order.
+        protected static string[] Texts(string name)
+        {
+            return Program.Screen().Where(l => l.StartsWith("text    " + name + ": ")).Select(l => l.Split(": ", 2)[1]).ToArray();
+        }
+
+        protected static string Text(string name) { return Texts(name).Last(); }
 
         protected static GameManager Manager { get { return Singleton<GameManager>.Ins; } }
 

@@ -37,8 +37,7 @@ namespace Tests
             Do("wait 1");
             Assert.Equal("本关目标 | 在时间内消灭这些敌人", Text("Title"));
             var goals = Singleton<QuestManager>.Ins.questGoals;
-            var rows = Program.Screen().Where(l => l.StartsWith("text    GoalInfo")).ToList();
-            Assert.Equal(goals.Select(g => "text    GoalInfo: x" + g.amountRequired).Concat(goals.Select(g => "text    GoalInfo: 0/" + g.amountRequired)), rows);
+            Assert.Equal(goals.Select(g => "x" + g.amountRequired).Concat(goals.Select(g => "0/" + g.amountRequired)), Texts("GoalInfo"));
             Assert.Equal(2 * goals.Count, Program.Screen().Count(l => l.StartsWith("image   EnemyIcon: ")));
             Assert.Equal(System.TimeSpan.FromSeconds(Singleton<QuestManager>.Ins.TimeLimit).ToString(@"mm\:ss"), Text("Timer"));
         }
@@ -66,7 +65,7 @@ namespace Tests
             Assert.Equal("SCORE: " + Manager.Score, Text("Score"));
             Assert.True(Manager.Score > 0 && player.CurEnergy > 0);
             QuestManager quest = Singleton<QuestManager>.Ins;
-            Assert.Equal(quest.TotalCurrentAmount, Program.Screen().Where(l => l.StartsWith("text    GoalInfo: ")).Sum(l => int.Parse(l.Split(' ', '/')[^2])));
+            Assert.Equal(quest.TotalCurrentAmount, Texts("GoalInfo").Sum(t => int.Parse(t.Split('/')[0])));
             Assert.True(Shows($"image   LevelFill: fill {(float)quest.TotalCurrentAmount / quest.TotalAmountRequired:0.00}"));
 
             Assert.True(PlayUntil(() => output.ToString().Contains("sound: hitGround"), 1, false));
@@ -215,13 +214,13 @@ namespace Tests
             Prefs.coins = 150;
             StartRound();
             Do("click Shop");
-            Assert.Equal(new[] { "激活", "100", "300" }, Program.Screen().Where(l => l.StartsWith("text    BuyText")).Select(l => l.Split(": ")[1]));
+            Assert.Equal(new[] { "激活", "100", "300" }, Texts("BuyText"));
             Do("click Buy 3");
             Assert.Equal((150, "Cube_Red"), (Prefs.coins, Prefs.playerId));
             Do("click Buy 2");
             Assert.Equal((50, "Cube_Blue", "50"), (Prefs.coins, Prefs.playerId, Text("Coins")));
             Assert.Contains("sound: buySuccess", output.ToString());
-            Assert.Equal(new[] { "已拥有", "激活", "300" }, Program.Screen().Where(l => l.StartsWith("text    BuyText")).Select(l => l.Split(": ")[1]));
+            Assert.Equal(new[] { "已拥有", "激活", "300" }, Texts("BuyText"));
             Assert.Equal("Cube_Blue", Manager.Player.stats.id);
             Do("click Buy 1");
             Assert.Equal("Cube_Red", Manager.Player.stats.id);
@@ -238,18 +237,18 @@ namespace Tests
             StartRound();
             Do("click Shop");
             Do("click Info 2");
-            Assert.Equal(new[] { "速度: 17", "力量: 3.00", "功率 限制: 50" }, Program.Screen().Where(l => l.StartsWith("text    Stat: ")).Select(l => l.Split(": ", 2)[1]));
+            Assert.Equal(new[] { "速度: 17", "力量: 3.00", "功率 限制: 50" }, Texts("Stat"));
             Do("click Buy");
             Assert.Equal(100, Prefs.coins);
-            Assert.Equal(new[] { "text    UpValue: +2", "text    UpValue: +0.50", "text    UpValue: " }, Program.Screen().Where(l => l.StartsWith("text    UpValue")));
+            Assert.Equal(new[] { "+2", "+0.50", "" }, Texts("UpValue"));
             Do("click Upgrade");
             Assert.Equal((50, "升级 [75]"), (Prefs.coins, Text("UpgradeText")));
             Assert.Contains("sound: upgradeSuccess", output.ToString());
-            Assert.Equal("速度: 19", Program.Screen().First(l => l.StartsWith("text    Stat: ")).Split(": ", 2)[1]);
+            Assert.Equal("速度: 19", Texts("Stat")[0]);
             Do("click Upgrade");
             Assert.Equal(50, Prefs.coins);
             Do("click Close");
-            Assert.Equal(new[] { "已拥有", "激活", "300" }, Program.Screen().Where(l => l.StartsWith("text    BuyText")).Select(l => l.Split(": ")[1]));
+            Assert.Equal(new[] { "已拥有", "激活", "300" }, Texts("BuyText"));
 
             Restart();
             StartRound();

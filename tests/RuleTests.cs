@@ -162,7 +162,7 @@ namespace Tests
             Do("click Buy 1");
             Do("click Info 2");
             Do("click Upgrade");
-            Assert.Equal("速度: 19", Program.Screen().First(l => l.StartsWith("text    Stat: ")).Split(": ", 2)[1]);
+            Assert.Equal("速度: 19", Texts("Stat")[0]);
 
             Restart();
             StartRound();
