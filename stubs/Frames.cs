@@ -3,7 +3,6 @@
 // trigger messages, calls Start and Update and resumes coroutines.
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -67,7 +66,7 @@ namespace UnityEngine
 
         static MonoBehaviour[] Live()
         {
-            return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
+            return Object.FindObjectsOfType<MonoBehaviour>();
         }
     }
 

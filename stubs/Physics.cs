@@ -44,12 +44,12 @@ namespace UnityEngine
 
         static BoxCollider2D[] Colliders()
         {
-            return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<BoxCollider2D>()).Where(c => c.enabled).ToArray();
+            return Object.FindObjectsOfType<BoxCollider2D>().Where(c => c.enabled).ToArray();
         }
 
         internal static void Step()
         {
-            foreach (Rigidbody2D rb in GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToArray())
+            foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())
             {
                 rb.transform.position = rb.transform.position + (Vector3)(rb.velocity * Time.deltaTime);
             }
