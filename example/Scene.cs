@@ -85,10 +85,11 @@ namespace Example
             game.enemySpeedUp = 0.2f;
             game.spawnRateUp = 0.1f;
 
+            var main = Add<MainGUIController>(Obj("MainGUIController"));
             Transform canvas = Obj("Canvas").transform;
             GameObject home = Obj("HomeGUI", canvas);
             Btn("Play", home.transform, game.StartGame);
-            Btn("Achievements", home.transform).onClick.AddListener(() => Singleton<DialogController>.Ins.ShowDialog(DialogType.Achievement, DialogShow.DONT_SHOW_IF_OTHERS_SHOWING));
+            Btn("Achievements", home.transform, main.ShowAchievementDialog);
 
             GameObject hud = Obj("GameGUI", canvas);
             var gui = Add<GameGUIManager>(Obj("GameGUIManager"));
@@ -116,13 +117,12 @@ namespace Example
             Btn("Attack", hud.transform, pad.Attack);
             gui.powerUpButton = Btn("PowerUp", hud.transform, pad.PowerUp);
             s_built.Remove(gui.powerUpButton.gameObject);
-            Btn("Pause", hud.transform).onClick.AddListener(() => Singleton<DialogController>.Ins.ShowDialog(DialogType.Pause, DialogShow.DONT_SHOW_IF_OTHERS_SHOWING));
-            Btn("Shop", hud.transform).onClick.AddListener(() => Singleton<DialogController>.Ins.ShowDialog(DialogType.Shop, DialogShow.DONT_SHOW_IF_OTHERS_SHOWING));
+            Btn("Pause", hud.transform, gui.ShowPauseDialog);
+            Btn("Shop", hud.transform, gui.ShowShopDialog);
 
             GameObject homeMap = Obj("HomeMap");
             Add<SpriteRenderer>(homeMap);
 
-            var main = Add<MainGUIController>(Obj("MainGUIController"));
             main.HomeGUI = home;
             main.GameGUI = hud;
             main.HomeMap = homeMap;

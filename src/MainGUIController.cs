@@ -61,6 +61,11 @@ namespace MIRINO
 			}
 		}
 
+		public void ShowAchievementDialog ()
+		{
+			Singleton<DialogController>.Ins.ShowDialog (DialogType.Achievement, DialogShow.DONT_SHOW_IF_OTHERS_SHOWING);
+		}
+
 		public void RateGame(){
 		}
 	}

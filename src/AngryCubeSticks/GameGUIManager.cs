@@ -248,5 +248,15 @@ namespace MIRINO.AngryCubeSticks
                 coinsCountingText.text = coins.ToString();
             }
         }
+
+        public void ShowPauseDialog()
+        {
+            Singleton<DialogController>.Ins.ShowDialog(DialogType.Pause, DialogShow.DONT_SHOW_IF_OTHERS_SHOWING);
+        }
+
+        public void ShowShopDialog()
+        {
+            Singleton<DialogController>.Ins.ShowDialog(DialogType.Shop, DialogShow.DONT_SHOW_IF_OTHERS_SHOWING);
+        }
     }
 }
