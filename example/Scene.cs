@@ -157,7 +157,7 @@ namespace Example
             audio.buySuccess = Clip("buySuccess");
             audio.backgroundMusic = Clip("music");
 
-            Add<ConfigController>(Obj("ConfigController")).config = new Config { defaultLanguage = SystemLanguage.ChineseSimplified };
+            Add<ConfigController>(Obj("ConfigController")).config = new Config { defaultLanguage = SystemLanguage.ChineseSimplified, storeUrl = "https://example.com/store/angry-cube-sticks" };
 
             var pools = Add<PoolersManager>(Obj("PoolersManager"));
             pools.poolers = new List<Pooler>();

@@ -6,6 +6,7 @@ namespace MIRINO
     public class Config
     {
         public SystemLanguage defaultLanguage;
+        public string storeUrl;
     }
 
     public class ConfigController : Singleton<ConfigController>

@@ -67,6 +67,8 @@ namespace MIRINO
 		}
 
 		public void RateGame(){
+			Application.OpenURL (Singleton<ConfigController>.Ins.config.storeUrl);
+			Prefs.isUserRated = true;
 		}
 	}
 

@@ -1,6 +1,7 @@
 // Stand-in for the rest of UnityEngine that the game calls: camera, canvas, sprites, resources,
 // audio (each play is one printed line, the stand-in for the speakers), animation, gizmos (no-ops),
-// logging, PlayerPrefs (kept in a file) and JsonUtility (through Newtonsoft.Json).
+// logging, the browser and app store (an opened address is one printed line), PlayerPrefs (kept in
+// a file) and JsonUtility (through Newtonsoft.Json).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -85,6 +86,11 @@ namespace UnityEngine
         public static Color color;
         public static void DrawLine(Vector3 from, Vector3 to) { }
         public static void DrawSphere(Vector3 center, float radius) { }
+    }
+
+    public static class Application
+    {
+        public static void OpenURL(string url) { Console.WriteLine($"open url: {url}"); }
     }
 
     public static class Debug

@@ -265,6 +265,8 @@ namespace Tests
             Assert.Equal(("12", "345", "3"), (Text("BestKills"), Text("BestScore"), Text("BestLevel")));
             Do("click Rate");
             Assert.False(Shows("button  Rate"));
+            Assert.Contains("open url: https://example.com/store/angry-cube-sticks", output.ToString());
+            Assert.Equal(1, PlayerPrefs.GetInt("use_rated", 0));
             Do("click Achievements");
             Do("click Home");
             Assert.False(Shows("button  Rate"));

@@ -42,6 +42,7 @@ namespace MIRINO.AngryCubeSticks
         public void Rate()
         {
             Close();
+            Singleton<MainGUIController>.Ins.RateGame();
         }
 
     }
