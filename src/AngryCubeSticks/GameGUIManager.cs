@@ -249,11 +249,17 @@ namespace MIRINO.AngryCubeSticks
             }
         }
 
+        /// <summary>
+        /// Show the pause dialog
+        /// </summary>
         public void ShowPauseDialog()
         {
             Singleton<DialogController>.Ins.ShowDialog(DialogType.Pause, DialogShow.DONT_SHOW_IF_OTHERS_SHOWING);
         }
 
+        /// <summary>
+        /// Show the shop dialog
+        /// </summary>
         public void ShowShopDialog()
         {
             Singleton<DialogController>.Ins.ShowDialog(DialogType.Shop, DialogShow.DONT_SHOW_IF_OTHERS_SHOWING);
