@@ -103,6 +103,8 @@ namespace Tests
             Assert.True(PlayUntil(() => Singleton<QuestManager>.Ins.IsCompleted(), 60));
             game.spawnRate = 0.35f;
             game.enemySpeed = 14.9f;
+            // The time runs out during the win's delay.
+            Singleton<GameGUIManager>.Ins.timerText.SetTime(1);
             Do("wait 1.9");
             Assert.Equal(1, game.Level);
             Do("wait 0.2");
@@ -110,6 +112,15 @@ namespace Tests
             Assert.Equal("Level 2", Text("Level"));
             Assert.Equal("下一个目标 | 敌人更快了", Text("Title"));
             Assert.Contains("sound: win", output.ToString());
+
+            Do("click Go");
+            foreach (QuestGoal goal in Singleton<QuestManager>.Ins.questGoals) goal.CurAmount = goal.amountRequired;
+            Do("wait 2.1");
+            Assert.Equal(3, game.Level);
+            Do("click Go");
+            Assert.True(PlayUntil(() => Shows("button  Replay"), 30, false));
+            Do("click Replay");
+            Assert.Equal((1.5f, 2f), (game.spawnRate, game.enemySpeed));
         }
 
         [Fact]

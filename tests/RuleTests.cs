@@ -26,6 +26,17 @@ namespace Tests
                 if (Quest.type == QuestType.Kill_All) Assert.Single(goals);
                 else if (goals.Count == 2) Assert.True(goals[0].amountRequired != goals[1].amountRequired && goals[0].enemyRequired != goals[1].enemyRequired);
             }
+
+            // Where min and max allow one amount, two goals share it.
+            Quest.maxStep = Quest.minStep + 1;
+            Assert.True(System.Threading.Tasks.Task.Run(() =>
+            {
+                for (int seed = 0; seed < 10; seed++)
+                {
+                    UnityEngine.Random.InitState(seed);
+                    Quest.GenerateQuest(1);
+                }
+            }).Wait(5000));
         }
 
         [Fact]

@@ -28,6 +28,8 @@ namespace MIRINO.AngryCubeSticks
         private int m_score;
         private int m_level = 1;
         private int m_coins;
+        private float m_startSpawnRate;
+        private float m_startEnemySpeed;
 
         public bool IsGameover
         {
@@ -103,6 +105,9 @@ namespace MIRINO.AngryCubeSticks
         public override void Awake()
         {
             MakeSingleton(false);
+            // A new game starts at the difficulty set in the scene.
+            m_startSpawnRate = spawnRate;
+            m_startEnemySpeed = enemySpeed;
         }
 
         void SpawnMap()
@@ -159,9 +164,12 @@ namespace MIRINO.AngryCubeSticks
 
         IEnumerator SpawnEnemy()
         {
-            // The tracking list is rebuilt each run, so DeactiveAllEnemy only reaches enemies
-            // spawned since the last trigger.
-            m_enemiesSpawned = new List<Enemy>();
+            // The tracking list is kept across runs, so DeactiveAllEnemy also reaches enemies of
+            // earlier goals.
+            if (m_enemiesSpawned == null)
+            {
+                m_enemiesSpawned = new List<Enemy>();
+            }
 
             while (!m_isGameover && !m_isWon)
             {
@@ -222,6 +230,8 @@ namespace MIRINO.AngryCubeSticks
             m_isTimeOut = false;
             m_level = 1;
             m_totalKilled = 0;
+            spawnRate = m_startSpawnRate;
+            enemySpeed = m_startEnemySpeed;
             SpawnMap();
             UpdatePlayer();
             Singleton<MainGUIController>.Ins.ShowHomeGUI(false);

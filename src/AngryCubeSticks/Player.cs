@@ -115,7 +115,7 @@ namespace MIRINO.AngryCubeSticks
 
                     // The character is put back at its start when the boost ends, so a dive or
                     // climb in progress does not leave it out of place.
-                    transform.position = m_startingPoint;
+                    transform.localPosition = m_startingPoint;
                 }
             }
             else

@@ -131,9 +131,9 @@ namespace MIRINO.AngryCubeSticks
                     for (int i = 0; i < step; i++)
                     {
                         amount = UnityEngine.Random.Range(minStep, maxStep) * level;
-                        // A second goal redraws until its amount differs from the first; if min
-                        // and max allow only one value this never ends.
-                        while (i != 0 && questGoals[i - 1].amountRequired == amount)
+                        // A second goal redraws until its amount differs from the first, unless
+                        // min, max and level allow only one amount.
+                        while (i != 0 && questGoals[i - 1].amountRequired == amount && maxStep - minStep > 1 && level != 0)
                         {
                             amount = UnityEngine.Random.Range(minStep, maxStep) * level;
                         }
