@@ -102,9 +102,9 @@ namespace MIRINO.AngryCubeSticks
             {
                 Singleton<GameManager>.Ins.Coins -= upgradePrice;
                 // The bonus grows with the level: at level 2 speed rises by 2*speedUp.
-                speed += speedUp * (float)level;
+                speed += speedUp * level;
                 speed = Mathf.Clamp(speed, 0f, maxSpeed);
-                powerUpTime += powerUpTimeUp * (float)level;
+                powerUpTime += powerUpTimeUp * level;
                 // The price grows faster each level: from 100 with upgradePriceUp 10, level 2 adds
                 // 20.
                 upgradePrice += upgradePriceUp * level;

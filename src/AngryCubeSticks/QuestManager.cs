@@ -107,7 +107,7 @@ namespace MIRINO.AngryCubeSticks
         public void GenerateQuest(int level)
         {
             m_timeLimit = 0;
-            type = (QuestType)Helper.GetRandomEnum<QuestType>();
+            type = Helper.GetRandomEnum<QuestType>();
             questGoals = new List<QuestGoal>();
 
             int amount = 0;
