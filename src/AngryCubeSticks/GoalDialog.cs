@@ -53,8 +53,7 @@ namespace MIRINO.AngryCubeSticks
             {
                 for (int i = 0; i < currentGoals.Count; i++)
                 {
-                    var info = i;
-                    QuestGoal goal = currentGoals[info];
+                    QuestGoal goal = currentGoals[i];
 
                     if (goal != null && gridItem && goalGrid)
                     {

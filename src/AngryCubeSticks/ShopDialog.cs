@@ -60,9 +60,6 @@ namespace MIRINO.AngryCubeSticks
 
                     for (int i = 0; i < items.Length; i++)
                     {
-                        // The loop index is copied to a local, so each click handler works on its
-                        // own item.
-                        var info = i;
                         //create grid item
                         ShopGridItem gridItemClone = Instantiate(gridItem, Vector3.zero, Quaternion.identity);
 
@@ -73,7 +70,7 @@ namespace MIRINO.AngryCubeSticks
                         m_gridItemClones[i] = gridItemClone;
 
                         //purchase item
-                        ShopItem shopItem = items[info];
+                        ShopItem shopItem = items[i];
                         if (shopItem != null)
                         {
                             //update UI

@@ -125,14 +125,13 @@ namespace MIRINO.AngryCubeSticks
 
                         for (int i = 0; i < statInfos.Count; i++)
                         {
-                            var info = i;
                             //create item
                             StatGridItem gridItemClone = Instantiate(gridItem, Vector3.zero, Quaternion.identity);
                             //assign it to this dialog
                             Helper.AssignToRoot(statGrid, gridItemClone.transform);
 
                             //grid up values
-                            StatInfo si = statInfos[info];
+                            StatInfo si = statInfos[i];
 
                             if (si != null)
                             {
