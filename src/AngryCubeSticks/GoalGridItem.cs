@@ -33,25 +33,25 @@ namespace MIRINO.AngryCubeSticks
                 return;
             }
 
-            Sprite tmp = null;
+            Sprite icon = null;
             // Kill_All uses the shared icon; Kill_Specific loads an icon named after the required
             // enemy. Any other type leaves the icon null.
             switch (QuestManager.Ins.type)
             {
                 //When this quest has difference enemies
                 case QuestType.Kill_All:
-                    tmp = Resources.Load<Sprite>("MonsterHudIcons/Common");
+                    icon = Resources.Load<Sprite>("MonsterHudIcons/Common");
                     break;
 
                 //When this quest only has 1 enemy type (just kill this enemy)
                 case QuestType.Kill_Specific:
-                    tmp = Resources.Load<Sprite>("MonsterHudIcons/" + m_goal.enemyRequired);
+                    icon = Resources.Load<Sprite>("MonsterHudIcons/" + m_goal.enemyRequired);
                     break;
             }
 
             if (enemyHudIcon)
             {
-                enemyHudIcon.sprite = tmp;
+                enemyHudIcon.sprite = icon;
             }
 
             // if UI without blacktransparent bg
