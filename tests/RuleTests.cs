@@ -47,7 +47,7 @@ namespace Tests
             var enemy = new GameObject().AddComponent<Enemy>();
             enemy.type = EnemyType.Monster_01;
             enemy.IsDead = true;
-            Assert.False(Quest.IsVaild(enemy));
+            Assert.False(Quest.IsValid(enemy));
             Quest.DoQuest(enemy);
             enemy.type = EnemyType.Monster_02;
             enemy.IsDead = false;
@@ -62,7 +62,7 @@ namespace Tests
 
             Quest.type = QuestType.Kill_All;
             Quest.questGoals = new() { new QuestGoal(2, EnemyType.Monster_04) };
-            Assert.True(Quest.IsVaild(enemy));
+            Assert.True(Quest.IsValid(enemy));
             Quest.DoQuest(enemy);
             Assert.Equal(1, Quest.TotalCurrentAmount);
         }

@@ -201,7 +201,7 @@ namespace MIRINO.AngryCubeSticks
                             enemyController.Die();
 
                             // Die has already set IsDead, which DoQuest requires.
-                            if (Singleton<QuestManager>.Ins.IsVaild(enemyController))
+                            if (Singleton<QuestManager>.Ins.IsValid(enemyController))
                             {
                                 Singleton<QuestManager>.Ins.DoQuest(enemyController,
                                 () =>

@@ -30,7 +30,7 @@ namespace MIRINO.AngryCubeSticks
             m_curAmount = 0;
         }
 
-        public bool IsVaild(EnemyType _enemyRequired)
+        public bool IsValid(EnemyType _enemyRequired)
         {
             return enemyRequired == _enemyRequired;
         }
@@ -153,7 +153,7 @@ namespace MIRINO.AngryCubeSticks
             }
         }
 
-        public bool IsVaild(Enemy enemy)
+        public bool IsValid(Enemy enemy)
         {
             switch (type)
             {
@@ -162,7 +162,7 @@ namespace MIRINO.AngryCubeSticks
                 case QuestType.Kill_Specific:
                     for (int i = 0; i < questGoals.Count; i++)
                     {
-                        if (questGoals[i].IsVaild(enemy.type))
+                        if (questGoals[i].IsValid(enemy.type))
                         {
                             return true;
                         }
@@ -186,7 +186,7 @@ namespace MIRINO.AngryCubeSticks
                     case QuestType.Kill_Specific:
                         for (int i = 0; i < questGoals.Count; i++)
                         {
-                            if (questGoals[i].IsVaild(enemy.type))
+                            if (questGoals[i].IsValid(enemy.type))
                             {
                                 questGoals[i].CurAmount++;
                                 onDoQuest?.Invoke();
